@@ -621,8 +621,8 @@ public class Window_Start : WindowBase
     /// <param name="index"></param>
     public void RefreshTrailSkin(int index)
     {
-        // The index is used directly as the child position among the trail buttons.
-        StarSkins star = m_TrailSkin.content.transform.GetChild(index).GetComponent<StarSkins>();
+        // Trail buttons start at trail 1, so trail i is child i - 1.
+        StarSkins star = m_TrailSkin.content.transform.GetChild(index - 1).GetComponent<StarSkins>();
         star.m_PriceText.transform.parent.gameObject.SetActive(false);
         m_CoinCount.text = m_StarCoinCount.ToString();
     }

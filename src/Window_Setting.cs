@@ -1,0 +1,6 @@
+/// <summary>
+/// 设置界面
+/// </summary>
+public class Window_Setting : WindowBase
+{
+}

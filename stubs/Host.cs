@@ -1,0 +1,236 @@
+// Host-only hooks of the Unity stand-in, for example/ and tests/ alone: they play the Unity
+// player's part (scene building, prefabs, bundles, the player loop and the player's taps).
+using System.Reflection;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        public const float FrameLength = 1f / 60f;
+
+        internal static readonly List<GameObject> s_Objects = new List<GameObject>();
+        internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
+        internal static readonly Dictionary<string, AssetBundle> s_Bundles = new Dictionary<string, AssetBundle>();
+        internal static readonly List<string> s_GuiClicks = new List<string>();
+        internal static List<string> s_GuiFrame = new List<string>();
+        private static readonly List<MonoBehaviour> s_PendingAwake = new List<MonoBehaviour>();
+        private static int s_Building;
+        private static int s_Frame;
+
+        /// <summary>
+        /// What IMGUI laid out in the last frame, a line a control.
+        /// </summary>
+        public static IReadOnlyList<string> GuiLines { get; private set; } = new List<string>();
+
+        /// <summary>
+        /// The scene's objects in the order they were made.
+        /// </summary>
+        public static IReadOnlyList<GameObject> Objects => s_Objects;
+
+        /// <summary>
+        /// Empties the scene and sets the device: screen size and the folder of persistentDataPath.
+        /// </summary>
+        public static void Reset(string persistentDataPath, int width, int height)
+        {
+            foreach (GameObject go in s_Objects.ToList())
+            {
+                go.Forget();
+            }
+            s_Coroutines.Clear();
+            DG.Tweening.DOTween.Clear();
+            Time.s_Time = Time.s_Realtime = 0;
+            s_Frame = 0;
+            Physics2D.gravity = new Vector2(0, -9.81f);
+            GUI.skin = new GUISkin();
+            Application.ClearLogHandlers();
+            Application.persistentDataPath = persistentDataPath;
+            Screen.width = width;
+            Screen.height = height;
+        }
+
+        /// <summary>
+        /// Runs a build of objects; their behaviours get Awake once the whole build is done.
+        /// </summary>
+        public static GameObject Build(Func<GameObject> build)
+        {
+            s_Building++;
+            GameObject root = build();
+            if (--s_Building == 0)
+            {
+                List<MonoBehaviour> pending = s_PendingAwake.ToList();
+                s_PendingAwake.Clear();
+                pending.ForEach(behaviour => Send(behaviour, "Awake"));
+            }
+            return root;
+        }
+
+        /// <summary>
+        /// A prefab out of the scene; Instantiate calls the build for a fresh copy.
+        /// </summary>
+        public static GameObject Prefab(string name, Func<GameObject> build)
+        {
+            GameObject prefab = new GameObject(name) { m_Build = build };
+            s_Objects.Remove(prefab);
+            return prefab;
+        }
+
+        public static void RegisterBundle(string fileName, Dictionary<string, Object> assets) =>
+            s_Bundles[fileName] = new AssetBundle { name = fileName, m_Assets = assets };
+
+        /// <summary>
+        /// Clicks the Button of the index-th active object of that name, unless its graphic takes
+        /// no raycasts. False when nothing was clicked.
+        /// </summary>
+        public static bool Tap(string name, int index = 0)
+        {
+            GameObject go = s_Objects.Where(o => o.name == name && o.activeInHierarchy).ElementAtOrDefault(index);
+            Graphic graphic = go?.GetComponent<Graphic>();
+            Button button = go?.GetComponent<Button>();
+            if (button == null || graphic != null && !graphic.raycastTarget)
+            {
+                return false;
+            }
+            try
+            {
+                button.onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Clicks the IMGUI button or toggle of that label in the next frame, which it runs. False
+        /// when no such control was laid out.
+        /// </summary>
+        public static bool Gui(string label)
+        {
+            s_GuiClicks.Add(label);
+            Step();
+            bool clicked = !s_GuiClicks.Contains(label);
+            s_GuiClicks.Clear();
+            return clicked;
+        }
+
+        public static void Wait(float seconds)
+        {
+            for (int i = (int) Math.Round(seconds / FrameLength); i > 0; i--)
+            {
+                Step();
+            }
+        }
+
+        /// <summary>
+        /// One frame: Start, Update, coroutines, tweens, OnGUI, then end-of-frame coroutines.
+        /// </summary>
+        public static void Step(float seconds = FrameLength)
+        {
+            s_Frame++;
+            Time.unscaledDeltaTime = seconds;
+            Time.deltaTime = seconds * Time.timeScale;
+            Time.s_Time += Time.deltaTime;
+            Time.s_Realtime += seconds;
+            foreach (MonoBehaviour behaviour in Live())
+            {
+                if (!behaviour.m_Started)
+                {
+                    behaviour.m_Started = true;
+                    Send(behaviour, "Start");
+                }
+            }
+            Live().ForEach(behaviour => Send(behaviour, "Update"));
+            ResumeAll(false);
+            DG.Tweening.DOTween.Update();
+            s_GuiFrame = new List<string>();
+            Live().ForEach(behaviour => Send(behaviour, "OnGUI"));
+            GuiLines = s_GuiFrame;
+            ResumeAll(true);
+        }
+
+        internal static void Awake(Component component)
+        {
+            if (component is MonoBehaviour behaviour)
+            {
+                if (s_Building > 0)
+                {
+                    s_PendingAwake.Add(behaviour);
+                }
+                else
+                {
+                    Send(behaviour, "Awake");
+                }
+            }
+        }
+
+        internal static void Resume(Coroutine coroutine)
+        {
+            try
+            {
+                if (!coroutine.m_Routine.MoveNext())
+                {
+                    s_Coroutines.Remove(coroutine);
+                    return;
+                }
+            }
+            catch (Exception e)
+            {
+                s_Coroutines.Remove(coroutine);
+                Debug.LogException(e);
+                return;
+            }
+            object wait = coroutine.m_Routine.Current;
+            coroutine.m_Frame = s_Frame;
+            coroutine.m_EndOfFrame = wait is WaitForEndOfFrame;
+            coroutine.m_Realtime = wait is WaitForSecondsRealtime;
+            coroutine.m_Until = wait is WaitForSeconds scaled ? Time.s_Time + scaled.m_Seconds
+                : wait is WaitForSecondsRealtime real ? Time.s_Realtime + real.m_Seconds : 0;
+        }
+
+        private static void ResumeAll(bool endOfFrame)
+        {
+            foreach (Coroutine coroutine in s_Coroutines.ToList())
+            {
+                GameObject owner = coroutine.m_Owner.gameObject;
+                if (owner.m_Destroyed || !owner.activeInHierarchy)
+                {
+                    s_Coroutines.Remove(coroutine);
+                }
+                else if (coroutine.m_EndOfFrame == endOfFrame && (endOfFrame || s_Frame > coroutine.m_Frame)
+                         && (coroutine.m_Realtime ? Time.s_Realtime : Time.s_Time) >= coroutine.m_Until)
+                {
+                    Resume(coroutine);
+                }
+            }
+        }
+
+        private static List<MonoBehaviour> Live() => s_Objects.Where(o => o.activeInHierarchy)
+            .SelectMany(o => o.m_Components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+
+        /// <summary>
+        /// Calls a message method by name, as Unity does; what it throws is logged as an exception.
+        /// </summary>
+        private static void Send(MonoBehaviour behaviour, string message)
+        {
+            if (behaviour.gameObject.m_Destroyed || !behaviour.enabled && message != "Awake")
+            {
+                return;
+            }
+            MethodInfo method = null;
+            for (Type type = behaviour.GetType(); method == null && type != null; type = type.BaseType)
+            {
+                method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
+            }
+            try
+            {
+                method?.Invoke(behaviour, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
+        }
+    }
+}
