@@ -353,15 +353,15 @@ namespace DG.Tweening
                     Mathf.DeltaAngle(start.y, end.y), Mathf.DeltaAngle(start.z, end.z)) : null));
 
         public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration) =>
-            DOTween.Add(new Tweener(() => new Vector3(target.anchoredPosition.x, 0, 0),
-                v => target.anchoredPosition = new Vector2(v.x, target.anchoredPosition.y), new Vector3(endValue, 0, 0), duration));
+            To(() => target.anchoredPosition.x, x => target.anchoredPosition = new Vector2(x, target.anchoredPosition.y), endValue, duration);
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration) =>
-            DOTween.Add(new Tweener(() => new Vector3(target.anchoredPosition.y, 0, 0),
-                v => target.anchoredPosition = new Vector2(target.anchoredPosition.x, v.x), new Vector3(endValue, 0, 0), duration));
+            To(() => target.anchoredPosition.y, y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y), endValue, duration);
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration) =>
-            DOTween.Add(new Tweener(() => new Vector3(target.color.a, 0, 0),
-                v => target.color = new Color(target.color.r, target.color.g, target.color.b, v.x), new Vector3(endValue, 0, 0), duration));
+            To(() => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
+
+        private static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration) =>
+            DOTween.Add(new Tweener(() => new Vector3(getter(), 0, 0), v => setter(v.x), new Vector3(endValue, 0, 0), duration));
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
     public enum ScreenOrientation
     {
         Portrait = 1,
-        PortraitUpsideDown = 2,
         LandscapeLeft = 3,
         LandscapeRight = 4
     }
@@ -182,8 +181,6 @@ namespace UnityEngine
         internal MonoBehaviour m_Owner;
         internal int m_Frame;
         internal double m_Until;
-        internal bool m_Realtime;
-        internal bool m_EndOfFrame;
     }
 
     public class MonoBehaviour : Behaviour
@@ -202,13 +199,6 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSeconds
-    {
-        internal readonly float m_Seconds;
-
-        public WaitForSeconds(float seconds) => m_Seconds = seconds;
-    }
-
     public class WaitForSecondsRealtime
     {
         internal readonly float m_Seconds;
@@ -216,19 +206,13 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) => m_Seconds = time;
     }
 
-    public class WaitForEndOfFrame
-    {
-    }
-
     public static class Time
     {
-        internal static double s_Time;
         internal static double s_Realtime;
 
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float time => (float) s_Time;
         public static float realtimeSinceStartup => (float) s_Realtime;
     }
 

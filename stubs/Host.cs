@@ -39,7 +39,7 @@ namespace UnityEngine
             }
             s_Coroutines.Clear();
             DG.Tweening.DOTween.Clear();
-            Time.s_Time = Time.s_Realtime = 0;
+            Time.s_Realtime = 0;
             s_Frame = 0;
             Physics2D.gravity = new Vector2(0, -9.81f);
             GUI.skin = new GUISkin();
@@ -124,14 +124,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: Start, Update, coroutines, tweens, OnGUI, then end-of-frame coroutines.
+        /// One frame: Start, Update, coroutines, tweens, then OnGUI.
         /// </summary>
         public static void Step(float seconds = FrameLength)
         {
             s_Frame++;
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.s_Time += Time.deltaTime;
             Time.s_Realtime += seconds;
             foreach (MonoBehaviour behaviour in Live())
             {
@@ -142,12 +141,11 @@ namespace UnityEngine
                 }
             }
             Live().ForEach(behaviour => Send(behaviour, "Update"));
-            ResumeAll(false);
+            ResumeAll();
             DG.Tweening.DOTween.Update();
             s_GuiFrame = new List<string>();
             Live().ForEach(behaviour => Send(behaviour, "OnGUI"));
             GuiLines = s_GuiFrame;
-            ResumeAll(true);
         }
 
         internal static void Awake(Component component)
@@ -181,15 +179,14 @@ namespace UnityEngine
                 Debug.LogException(e);
                 return;
             }
-            object wait = coroutine.m_Routine.Current;
             coroutine.m_Frame = s_Frame;
-            coroutine.m_EndOfFrame = wait is WaitForEndOfFrame;
-            coroutine.m_Realtime = wait is WaitForSecondsRealtime;
-            coroutine.m_Until = wait is WaitForSeconds scaled ? Time.s_Time + scaled.m_Seconds
-                : wait is WaitForSecondsRealtime real ? Time.s_Realtime + real.m_Seconds : 0;
+            coroutine.m_Until = coroutine.m_Routine.Current is WaitForSecondsRealtime wait ? Time.s_Realtime + wait.m_Seconds : 0;
         }
 
-        private static void ResumeAll(bool endOfFrame)
+        /// <summary>
+        /// Resumes, after Update, each routine that waited for a later frame or for its real seconds.
+        /// </summary>
+        private static void ResumeAll()
         {
             foreach (Coroutine coroutine in s_Coroutines.ToList())
             {
@@ -198,8 +195,7 @@ namespace UnityEngine
                 {
                     s_Coroutines.Remove(coroutine);
                 }
-                else if (coroutine.m_EndOfFrame == endOfFrame && (endOfFrame || s_Frame > coroutine.m_Frame)
-                         && (coroutine.m_Realtime ? Time.s_Realtime : Time.s_Time) >= coroutine.m_Until)
+                else if (s_Frame > coroutine.m_Frame && Time.s_Realtime >= coroutine.m_Until)
                 {
                     Resume(coroutine);
                 }

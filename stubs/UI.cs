@@ -123,14 +123,9 @@ namespace UnityEngine
 
     public class GUIContent
     {
-        public GUIContent(string text, string tooltip)
-        {
-            this.text = text;
-            this.tooltip = tooltip;
-        }
+        public GUIContent(string text, string tooltip) => this.text = text;
 
         public string text { get; set; }
-        public string tooltip { get; set; }
     }
 
     public static class GUI
