@@ -140,9 +140,9 @@ namespace DG.Tweening
         private readonly Func<Vector3> m_Getter;
         private readonly Action<Vector3> m_Setter;
         private readonly Func<Vector3, Vector3, Vector3> m_ToEnd;
-        internal Vector3 m_Start;
-        internal Vector3 m_End;
-        internal bool m_From;
+        private Vector3 m_Start;
+        private Vector3 m_End;
+        private bool m_From;
 
         internal Tweener(Func<Vector3> getter, Action<Vector3> setter, Vector3 end, float duration,
             Func<Vector3, Vector3, Vector3> toEnd = null)

@@ -87,30 +87,32 @@ namespace UnityEngine
 
         public T GetComponent<T>() => m_Components.OfType<T>().FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        /// <summary>
+        /// This object's and its active children's components, depth first.
+        /// </summary>
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> found = new List<T>();
-            Collect(transform, found, includeInactive);
+            Collect(transform, found);
             return found.ToArray();
         }
 
-        private static void Collect<T>(Transform trans, List<T> found, bool includeInactive)
+        private static void Collect<T>(Transform trans, List<T> found)
         {
-            if (!includeInactive && !trans.gameObject.activeSelf)
+            if (!trans.gameObject.activeSelf)
             {
                 return;
             }
             found.AddRange(trans.gameObject.m_Components.OfType<T>());
             foreach (Transform child in trans.m_Children)
             {
-                Collect(child, found, includeInactive);
+                Collect(child, found);
             }
         }
 
         private void Attach(Component component)
         {
             component.gameObject = this;
-            component.name = name;
             m_Components.Add(component);
         }
 
@@ -131,7 +133,7 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
     }
 
     public class Transform : Component

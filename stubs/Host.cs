@@ -42,7 +42,6 @@ namespace UnityEngine
             Time.s_Realtime = 0;
             s_Frame = 0;
             Physics2D.gravity = new Vector2(0, -9.81f);
-            GUI.skin = new GUISkin();
             Application.ClearLogHandlers();
             Application.persistentDataPath = persistentDataPath;
             Screen.width = width;

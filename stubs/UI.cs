@@ -132,7 +132,7 @@ namespace UnityEngine
     {
         public delegate void WindowFunction(int id);
 
-        public static GUISkin skin { get; internal set; } = new GUISkin();
+        public static GUISkin skin { get; } = new GUISkin();
     }
 
     public static class GUILayout
