@@ -172,11 +172,13 @@ public class Window_Start : WindowBase
     {
         base.Init(windowName);
 
-        // All listed objects are always hidden here, whatever the platform.
+        // The listed objects are hidden in Android builds only.
+#if UNITY_ANDROID
         for (int i = 0; i < m_AndroidHideGos.Length; i++)
         {
             m_AndroidHideGos[i].SetActive(false);
         }
+#endif
 
         m_BtnTxtSkin.text = LanguageManager.Instance.GetLanguage(LanguageID.BtnSkin);
         m_BtnTxtTrail.text = LanguageManager.Instance.GetLanguage(LanguageID.BtnTrail);
@@ -450,11 +452,12 @@ public class Window_Start : WindowBase
             starSkin.m_Image.sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, "StarSkin" + i);
             starSkin.m_Image.SetNativeSize();
 
-            // The first missing sprite stops all further star buttons, and the trail buttons and
-            // coin count below are skipped too.
+            // The first missing sprite ends the star buttons; its button is removed, and the trail
+            // buttons and coin count below are still set up.
             if (starSkin.m_Image.sprite == null)
             {
-                return;
+                Destroy(starSkin.gameObject);
+                break;
             }
 
             if (!GameDataManager.GetSerializeData(AppConst.GameGlobalFile, "BoughtStarSkin" + i, string.Empty).ToBool())
@@ -497,7 +500,8 @@ public class Window_Start : WindowBase
 
             if (starSkin.m_Image.sprite == null)
             {
-                return;
+                Destroy(starSkin.gameObject);
+                break;
             }
 
             if (!GameDataManager.GetSerializeData(AppConst.GameGlobalFile, "BoughtStarTrailSkin" + i, string.Empty).ToBool())

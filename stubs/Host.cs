@@ -74,8 +74,16 @@ namespace UnityEngine
             return prefab;
         }
 
-        public static void RegisterBundle(string fileName, Dictionary<string, Object> assets) =>
-            s_Bundles[fileName] = new AssetBundle { name = fileName, m_Assets = assets };
+        /// <summary>
+        /// Sets what the bundle file holds; a bundle the game already loaded reads the new assets.
+        /// </summary>
+        public static void RegisterBundle(string fileName, Dictionary<string, Object> assets)
+        {
+            AssetBundle bundle = s_Bundles.GetValueOrDefault(fileName) ?? (s_Bundles[fileName] = new AssetBundle { name = fileName });
+            bundle.m_Assets = assets;
+        }
+
+        public static void RemoveAsset(string fileName, string assetName) => s_Bundles[fileName].m_Assets.Remove(assetName);
 
         /// <summary>
         /// Clicks the Button of the index-th active object of that name, unless its graphic takes

@@ -30,6 +30,18 @@ public class StartScreenTests : GameTest
         Host.Wait(1f);
         Assert.Equal(1f, window.m_TitleBGTrans.localScale.x, 2);
         Assert.NotEqual(0f, window.m_Star.localRotation.eulerAngles.z);
+
+        // A sprite missing from the bundle ends that list's buttons there; the other list and the
+        // coin count are still set up, and no button is left outside its list.
+        Scene.Load(m_Save);
+        Host.RemoveAsset("textures", "StarSkin7");
+        Host.RemoveAsset("textures", "StarTrail5");
+        Host.Step();
+        window = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+        Assert.Equal(7, window.m_StarSkin.content.childCount);
+        Assert.Equal(4, window.m_TrailSkin.content.childCount);
+        Assert.Equal("20", window.m_CoinCount.text);
+        Assert.DoesNotContain(Host.Objects, o => o.name.EndsWith("SkinBtn(Clone)") && o.transform.parent == null);
     }
 
     [Fact]
