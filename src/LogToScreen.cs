@@ -27,7 +27,6 @@ public class LogToScreen : MonoBehaviour
     public bool m_DrawWindow = true;
 
     void Awake() {// 序列化时此方法无效
-        // Subscribed for the whole life of the object; OnDestroy unsubscribes.
         Application.logMessageReceived += HandleLog; // log回调
         windowRect = new Rect(0, 0, Screen.width, Screen.height / 4); // 本想用字段直接初始化，但序列化时字段无法被初始化，所以放在这里
     }

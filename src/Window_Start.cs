@@ -172,7 +172,6 @@ public class Window_Start : WindowBase
     {
         base.Init(windowName);
 
-        // The listed objects are hidden in Android builds only.
 #if UNITY_ANDROID
         for (int i = 0; i < m_AndroidHideGos.Length; i++)
         {
@@ -452,8 +451,8 @@ public class Window_Start : WindowBase
             starSkin.m_Image.sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, "StarSkin" + i);
             starSkin.m_Image.SetNativeSize();
 
-            // The first missing sprite ends the star buttons; its button is removed, and the trail
-            // buttons and coin count below are still set up.
+            // The first missing sprite ends the star buttons; the trail buttons and coin count below
+            // are still set up.
             if (starSkin.m_Image.sprite == null)
             {
                 Destroy(starSkin.gameObject);
