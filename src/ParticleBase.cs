@@ -23,14 +23,14 @@ public class ParticleBase : MonoBehaviour
     {
         if (m_RotateWithGraphic && m_StarTrans != null)
         {
-            Roatate(m_StarTrans.rotation);
+            Rotate(m_StarTrans.rotation);
         }
     }
 
     /// <summary>
     /// 初始化
     /// </summary>
-    public virtual void Init(ParticleType Partype)
+    public virtual void Init(ParticleType particleType)
     {
         // Init must run before Play, Stop or any Set method, since they all index m_Particles,
         // which stays null until here.
@@ -38,11 +38,11 @@ public class ParticleBase : MonoBehaviour
         m_Particles = transform.GetComponentsInChildren<ParticleSystem>();
         // Any other ParticleType leaves the simulation spaces as authored and m_StarTrans unset,
         // so rotation following stays off.
-        if (Partype.Equals(ParticleType.Preview))
+        if (particleType.Equals(ParticleType.Preview))
         {
             InitPreView();
         }
-        else if (Partype.Equals(ParticleType.Game))
+        else if (particleType.Equals(ParticleType.Game))
         {
             InitGame();
         }
@@ -224,7 +224,7 @@ public class ParticleBase : MonoBehaviour
     {
         // Only Local (0), World (1) and Custom (2) are accepted, so any other value returns false;
         // an index past the end also returns false.
-        if (index > m_Particles.Length - 1 || (int) type > 2 || (int) type < 0) return false;
+        if (index > m_Particles.Length - 1 || type > ParticleSystemSimulationSpace.Custom || type < ParticleSystemSimulationSpace.Local) return false;
 
         var main = m_Particles[index].main;
         if (type != ParticleSystemSimulationSpace.Custom)
@@ -278,7 +278,7 @@ public class ParticleBase : MonoBehaviour
     /// 旋轉
     /// </summary>
     /// <param name="quat"></param>
-    private void Roatate(Quaternion quat)
+    private void Rotate(Quaternion quat)
     {
         m_Trans.rotation = quat;
     }
