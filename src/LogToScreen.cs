@@ -21,7 +21,7 @@ public class LogToScreen : MonoBehaviour
     static private readonly GUIContent collapseLabel = new GUIContent("Collapse", "Hide repeated messages.");
     static private readonly GUIContent closeLabel = new GUIContent("Close", "Hide Consolo.");
 
-    private List<LogToScreen.Log> logs = new List<Log>();
+    private List<Log> logs = new List<Log>();
     private Vector2 scrollPosition;
     private bool collapse;
     public bool m_DrawWindow = true;
@@ -66,8 +66,8 @@ public class LogToScreen : MonoBehaviour
             // Collapse hides only a message equal to the one just before it; repeats separated by
             // another message still show.
             if (collapse && i > 0) {
-                string previousMessages = logs[i-1].message;
-                if (log.message == previousMessages) {
+                string previousMessage = logs[i-1].message;
+                if (log.message == previousMessage) {
                     continue;
                 }
             }

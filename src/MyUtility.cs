@@ -28,11 +28,11 @@ public class MyUtility
     {
         // Shares the file at this fixed path, so a screenshot must already be saved there under
         // this name.
-        string cSharpString = Application.persistentDataPath + "/ScreenShot.jpg";
+        string screenShotPath = Application.persistentDataPath + "/ScreenShot.jpg";
 
         using (AndroidJavaClass ajc = new AndroidJavaClass("com.talletra.unitytool.UnityTool"))
         {
-            ajc.CallStatic("Share", title, url, cSharpString);
+            ajc.CallStatic("Share", title, url, screenShotPath);
         }
     }
 }
