@@ -252,9 +252,9 @@ public class ParticleBase : MonoBehaviour
     {
         if (index > m_Particles.Length - 1) return;
         var emissionModule = m_Particles[index].emission;
-        var temp = emissionModule.rateOverTime.constant;
+        var rate = emissionModule.rateOverTime.constant;
         emissionModule.rateOverTime = 0f;
-        emissionModule.rateOverDistance = temp;
+        emissionModule.rateOverDistance = rate;
     }
 
 
